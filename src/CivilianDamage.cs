@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using UnityStandardAssets.Characters.ThirdPerson;
 
 /// <summary>
 /// Health and hit reaction for civilians and for the police officer referenced by GameControl.

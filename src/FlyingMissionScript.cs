@@ -28,6 +28,7 @@ public class FlyingMissionScript : MonoBehaviour
             // LevelCompletePoint waits for this state before it accepts the flying finish.
             LevelManager._levelManager.levelState = LevelManager.LevelState.FlyingMission;
             playerTriggered = true;
+            levelPoint.SetActive(true);
         }
 
         else if (col.gameObject.transform.root.tag == "Driving" && LevelManager._levelManager.playerState == LevelManager.PlayerState.CarDrive && LevelManager._levelManager.levelState == LevelManager.LevelState.Default)

@@ -150,9 +150,9 @@ public class MainMenuScript : MonoBehaviour
             AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
         }
 
-        if (_result == RewardVideoResults.Completed && _rewardType == RewardType.RemoveAds)
+        if (_result == RewardVideoResults.Finished && _rewardType == RewardType.RemoveAds)
         {
-            // Only a completed video of type RemoveAds sets "RemoveAds" to "true".
+            // Only a finished video of type RemoveAds sets "RemoveAds" to "true".
             PlayerPrefs.SetString("RemoveAds", "true");
             genericPopupText.text = "Ads Removed Successfully !";
             GenericPopup.SetActive(true);

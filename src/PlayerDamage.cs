@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
 
 /// <summary>
 /// Holds player health, switches the punch, kick and sword hitboxes on and off, and handles the

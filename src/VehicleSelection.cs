@@ -220,7 +220,8 @@ public class VehicleSelection : MonoBehaviour {
 		if (video_Via == AdsType.heyzap) {
 
 		} else if (video_Via == AdsType.unityAds) {
-
+			AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
+			AdsManager.Instance.ShowRewardedVideo (RewardType.energy, 1);
 		} else {
 			EnergyMsg.text = "Video Not Available Check Your Internet Connection!";
 		}
@@ -339,6 +340,18 @@ public class VehicleSelection : MonoBehaviour {
 		vehicleSelection_UI.SetActive (false);
 	}
 
+	void Instance_OnRewardedVideoCallBack (RewardVideoResults _result, RewardType _rewardType, int _valueOfReward) {
+		AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
+		if (_result == RewardVideoResults.Finished && _rewardType == RewardType.energy) {
+			VideoResultComplete ();
+		}
+	}
+
 	void IsVideoAdsAvailable(){
+		if (AdsManager.Instance && AdsManager.Instance.HasRewardedVideo ()) {
+			video_Via = AdsType.unityAds;
+		} else {
+			video_Via = AdsType.nul;
+		}
 	}
 }

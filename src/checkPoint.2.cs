@@ -133,6 +133,7 @@ public class checkPoint : MonoBehaviour
         {
             if (LevelManager._levelManager.levels[LevelManager._levelManager.selectedLevelNo].isTimer)
             {
+                GameUI.Instance.time_UI.SetActive(true);
             }
             GameUI.Instance.rampageKillImg.SetActive(true);
             DeactivePolice();

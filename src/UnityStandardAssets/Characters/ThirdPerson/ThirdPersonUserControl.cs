@@ -19,37 +19,37 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		public float flyingForwardSpeed=15;
 		 public bool shouldMove=true;
 
-		private GameObject iceBtn;
-		private GameObject TelePort;
-		private GameObject throwBtn;
-		private GameObject snowBtn;
-		private GameObject fireBtn;
-		private GameObject fireBtn1;
-		private GameObject fireBlow;
-		private GameObject snowBomb;
-		private GameObject InfRocketbtn;
+		public GameObject iceBtn;
+		public GameObject TelePort;
+		public GameObject throwBtn;
+		public GameObject snowBtn;
+		public GameObject fireBtn;
+		public GameObject fireBtn1;
+		public GameObject fireBlow;
+		public GameObject snowBomb;
+		public GameObject InfRocketbtn;
 
-		private Button iceBtnVisible;
-		private Button throwBtnVisible;
-		private Button fireBtnVisible;
-		private Button snowBtnVisible;
-		private Button fireblowBtnVisible;
-		private Button snowBombBtnVisible;
-		private Button InfRocketbtnVisible;
+		public Button iceBtnVisible;
+		public Button throwBtnVisible;
+		public Button fireBtnVisible;
+		public Button snowBtnVisible;
+		public Button fireblowBtnVisible;
+		public Button snowBombBtnVisible;
+		public Button InfRocketbtnVisible;
 
 		private SoundController sC;
-		private Transform iceSpawn;
-		private Transform iceGameObject;
-		private Transform throwSpawn;
-		private Transform throwGameObject;
-		private Transform fireSpawn;
-		private Transform fireGameObject;
-		private Transform snowSpawn;
-		private Transform snowGameObject;
-		private Transform ParticleDistortionEffect;
-		private Transform ParticleDistrotionSP;
-		private Transform InfernoRocketSpawn;
-		private Transform Infernothrow;
+		public Transform iceSpawn;
+		public Transform iceGameObject;
+		public Transform throwSpawn;
+		public Transform throwGameObject;
+		public Transform fireSpawn;
+		public Transform fireGameObject;
+		public Transform snowSpawn;
+		public Transform snowGameObject;
+		public Transform ParticleDistortionEffect;
+		public Transform ParticleDistrotionSP;
+		public Transform InfernoRocketSpawn;
+		public Transform Infernothrow;
 
 		 
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIController : MonoBehaviour
+{
+    public static int SelectedMissionMode;
+}
