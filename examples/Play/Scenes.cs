@@ -24,15 +24,17 @@ public static class Scenes
         if (parent != null)
         {
             go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
         }
         go.SetActive(active);
         return go;
     }
 
+    /// <summary>An object at `position`, taken from its parent's position when it has one.</summary>
     static GameObject Obj(string name, Vector3 position, string tag = "Untagged", GameObject parent = null)
     {
         GameObject go = Obj(name, parent, true, tag);
-        go.transform.position = position;
+        go.transform.localPosition = position;
         return go;
     }
 
@@ -292,7 +294,7 @@ public static class Scenes
         // Missions: a fight checkpoint and a race checkpoint with the car finish under it.
         checkPoint mission0 = Mission("Mission0", 0, new Vector3(20, 0, 0));
         checkPoint mission1 = Mission("Mission1", 1, new Vector3(-20, 0, 0));
-        LevelCompletePoint carFinish = Trigger<LevelCompletePoint>(Obj("CarFinish", new Vector3(-20, 0, 60), "Untagged", mission1.gameObject));
+        LevelCompletePoint carFinish = Trigger<LevelCompletePoint>(Obj("CarFinish", new Vector3(0, 0, 60), "Untagged", mission1.gameObject));
         carFinish.sprite = mission1.hide_me;
         carFinish.particle = Obj("Mission1Particle", mission1.gameObject);
         carFinish.levelCompletePartcale = Obj("CarFinishParticle", carFinish.gameObject, false);
