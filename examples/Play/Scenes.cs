@@ -275,7 +275,7 @@ public static class Scenes
         enemy.HealthBar = Obj("HealthBar", Obj("HealthBarCanvas", enemyObj)).AddComponent<Image>();
         enemy.blood = Obj("EnemyBlood", enemyObj, false);
 
-        GameObject bike = Obj("Bike", new Vector3(0, 0, -20));
+        GameObject bike = Obj("Bike", new Vector3(0, 0, -20), "Biker");
         bike.AddComponent<AIVehicle>().vehicleStatus = VehicleStatus.AI;
         bike.AddComponent<BoxCollider>();
         GameObject rider = Obj("Rider", bike);
@@ -331,11 +331,11 @@ public static class Scenes
             gems[i] = Trigger<DimondPickup>(Obj("Gem" + (i + 1), new Vector3(30, 0, 10 * i)));
             gems[i].gameObject.AddComponent<MeshRenderer>();
             gems[i].gameObject.AddComponent<bl_MiniMapItem>();
+            gems[i].prtcl = Obj("Gem" + (i + 1) + "Particle", gems[i].gameObject).AddComponent<ParticleSystem>();
             gems[i].nextdimond = i < 2 ? gems[i + 1].gameObject : null;
             gems[i].gameObject.SetActive(i == 0);
         }
         gems[2].isFinal = true;
-        gems[2].prtcl = Obj("GemParticle", gems[2].gameObject).AddComponent<ParticleSystem>();
 
         GameObject arrow = Obj("ObjectiveArrow");
         ObjectiveTrigger objective2 = Trigger<ObjectiveTrigger>(Obj("Objective2", new Vector3(-30, 0, 20)));
