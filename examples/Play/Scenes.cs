@@ -350,10 +350,15 @@ public static class Scenes
         objective1.arrow = arrow;
         objective1.HideArrow = true;
 
+        // Entering a mission checkpoint hides the other mission starts.
+        mission0.other1 = mission1.gameObject;
         mission1.other1 = mission0.gameObject;
-        mission1.othrer2 = flying.gameObject;
-        mission1.other3 = gems[0].gameObject;
-        mission1.other4 = objective1.gameObject;
+        foreach (checkPoint mission in new[] { mission0, mission1 })
+        {
+            mission.othrer2 = flying.gameObject;
+            mission.other3 = gems[0].gameObject;
+            mission.other4 = objective1.gameObject;
+        }
 
         Obj("Hurdle", new Vector3(0, 5, 60), "Hurdles").AddComponent<BoxCollider>();
         Trigger<OnCollisionHide>(Obj("Pickup", new Vector3(3, 0, 3)));

@@ -29,16 +29,15 @@ namespace UnityEngine
         /// <summary>Destroys the object at the end of the frame in which `t` seconds have passed.</summary>
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 
-        /// <summary>Copies a GameObject (or a component's GameObject) with its components and children.</summary>
+        /// <summary>Copies a GameObject with its components and children.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             GameObject copy = Engine.Clone(source, null);
             copy.name = source.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             if (!Engine.loading) Engine.Activate(copy);
-            if (original is Component c) return copy.GetComponent(c.GetType());
             return copy;
         }
 
