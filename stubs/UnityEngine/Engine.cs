@@ -345,7 +345,7 @@ namespace Stubs
         /// <summary>Exceptions thrown by scripts, which Unity logs and goes on from.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
 
-        public static void RunFrame(float deltaTime = Step) { Engine.Frame(deltaTime); }
+        public static void RunFrame() { Engine.Frame(Step); }
 
         public static void Run(float seconds)
         {
