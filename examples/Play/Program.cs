@@ -10,6 +10,7 @@ public static class Program
 {
     public static void Main()
     {
+        Host.PrefsFile = "PlayerPrefs.txt";
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
         Host.RunFrame();

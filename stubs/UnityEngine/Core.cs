@@ -1,9 +1,11 @@
 // Stand-in for Unity's core value types and static services (Vector3, Quaternion, Time, Random,
-// Debug, Application, PlayerPrefs in memory, Input with setters for the host), its attributes
+// Debug, Application, PlayerPrefs in memory or in the host's file, Input with setters for the host), its attributes
 // and its yield instructions.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -123,20 +125,62 @@ namespace UnityEngine
     }
 
     /// <summary>Saved settings, kept in memory for the life of the process.</summary>
+    /// <summary>
+    /// Saved values. With no Host.PrefsFile they live in memory; with one they are read from it at
+    /// first use and written back at each change, one a line: key, tab, int/float/string, tab, value.
+    /// </summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static Dictionary<string, object> values;
 
-        static T Get<T>(string key, T defaultValue) { return values.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, object>();
+                if (Stubs.Host.PrefsFile == null || !File.Exists(Stubs.Host.PrefsFile)) return values;
+                foreach (string line in File.ReadAllLines(Stubs.Host.PrefsFile))
+                {
+                    string[] parts = line.Split('\t', 3);
+                    if (parts.Length < 3) continue;
+                    if (parts[1] == "int" && int.TryParse(parts[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) values[parts[0]] = i;
+                    else if (parts[1] == "float" && float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) values[parts[0]] = f;
+                    else if (parts[1] == "string") values[parts[0]] = parts[2];
+                }
+                return values;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            Values[key] = value;
+            Save();
+        }
+
+        static void Save()
+        {
+            if (Stubs.Host.PrefsFile == null) return;
+            File.WriteAllLines(Stubs.Host.PrefsFile, values.Select(p => p.Key + "\t"
+                + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
+                + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+        }
+
+        static T Get<T>(string key, T defaultValue) { return Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static void SetString(string key, string value) { Set(key, value); }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            Save();
+        }
     }
 
     public enum KeyCode { None = 0, C = 99 }

@@ -345,6 +345,9 @@ namespace Stubs
         /// <summary>Exceptions thrown by scripts, which Unity logs and goes on from.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
 
+        /// <summary>The file PlayerPrefs are kept in between runs; null keeps them in memory.</summary>
+        public static string PrefsFile;
+
         public static void RunFrame() { Engine.Frame(Step); }
 
         public static void Run(float seconds)
