@@ -22,6 +22,7 @@ public class FightTests : GameTest
         Run("axis Vertical 1", "wait 1", "axis Vertical 0");
         Assert.InRange(PlayerAt.z, 0.9f, 1.1f);
         Assert.Equal(0f, PlayerAt.x, 3);
+        Assert.Equal(0f, PlayerAt.y, 3);
         Run("set GameControl GameControl controlMode touch", "axis Vertical 1", "axis HorizontalJoystick 1", "wait 1", "axis Vertical 0", "axis HorizontalJoystick 0");
         Assert.InRange(PlayerAt.x, 0.9f, 1.1f);
         Assert.InRange(PlayerAt.z, 0.9f, 1.1f);
@@ -106,6 +107,7 @@ public class FightTests : GameTest
         Assert.False(Active("IceBtn") || Active("TelePort") || Active("FireBtn1") || Active("FireBtn") || Active("FireBlow") || Active("SnowBomb"));
         Run("send Player InfernoSP");
         Assert.Equal(Obj("InfernoRocketSpawn").transform.position, Obj("InfRocketbtn(Clone)").transform.position);
+        Assert.True(Active("InfRocketbtn(Clone)"));
     }
 
     [Fact]

@@ -16,7 +16,6 @@ public class MissionTests : GameTest
     public void StandingInAMissionCheckpointStartsItsTimedFight()
     {
         GameControl.manager.civilainKillCounter = 4;
-        Object.Instantiate(Obj("Police"), Vector3.zero, Quaternion.identity);
         Run("send Mission0 OnTriggerEnter Player", "wait 2");
         Assert.Equal(0, Level.selectedLevelNo);
         Assert.False(Active("Mission0Marker"));
@@ -26,6 +25,7 @@ public class MissionTests : GameTest
         Assert.Equal(LevelManager.LevelState.Start, Level.levelState);
         Assert.Equal("0", TextOf("KillsTxt"));
         Assert.Null(Obj("Police(Clone)"));
+        Assert.True(Active("Police"));
         Assert.True(Active("RampageKillImg") && Active("Time_UI"));
         Run("wait 2");
         Assert.InRange(int.Parse(TextOf("TimeTxt")), 1, 2);
@@ -93,12 +93,14 @@ public class MissionTests : GameTest
     [Fact]
     public void OnLevelTwoThePlayerRunsTheRaceOnFoot()
     {
-        Level.selectedLevelNo = 2;
-        Run("send Checkpoint1 OnTriggerEnter Player", "send Checkpoint2 OnTriggerEnter Player");
+        Run("send Mission2 OnTriggerEnter Player", "wait 3.5");
+        Assert.Equal(LevelManager.LevelState.Start, Level.levelState);
+        Printed();
+        Run("send FootCheckpoint1 OnTriggerEnter Player", "send FootCheckpoint2 OnTriggerEnter Player");
         Assert.Equal(10, Constants.GetTotalCash());
-        Assert.True(Active("Checkpoint3"));
-        Obj("RaceFinish").SetActive(true);
-        Run("send RaceFinish OnTriggerEnter Player");
+        Assert.Equal(2, Printed().Split("(sound: PickUpSound)").Length - 1);
+        Assert.False(Active("FootCheckpoint2"));
+        Run("send FootFinish OnTriggerEnter Player");
         Assert.Equal(LevelManager.LevelState.Complete, Level.levelState);
     }
 

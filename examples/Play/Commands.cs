@@ -26,7 +26,7 @@ public static class Commands
                 Send(words[1], words[2], rest);
                 break;
             case "wait" when words.Length == 2:
-                Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                if (Read(words[1], typeof(float)) is float seconds) Host.Run(seconds);
                 return;
             case "set" when words.Length >= 5:
                 Set(words[1], words[2], words[3], string.Join(" ", words.Skip(4)));
@@ -41,7 +41,7 @@ public static class Commands
                 Input.SetButton(words[1], down);
                 break;
             case "axis" when words.Length == 3:
-                float value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                if (!(Read(words[2], typeof(float)) is float value)) return;
                 Input.SetAxis(words[1], value);
                 CnControls.CnInputManager.SetAxis(words[1], value);
                 break;
@@ -99,11 +99,22 @@ public static class Commands
             Console.WriteLine("No field " + componentName + "." + fieldName + " on an object named " + name);
             return;
         }
-        Type type = field.FieldType;
-        object parsed = type.IsEnum ? Enum.Parse(type, value)
-            : type == typeof(GameObject) ? (object)Host.Find(value)
-            : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-        field.SetValue(component, parsed);
+        object parsed = field.FieldType == typeof(GameObject) ? Host.Find(value) : Read(value, field.FieldType);
+        if (parsed != null || field.FieldType == typeof(GameObject)) field.SetValue(component, parsed);
+    }
+
+    /// <summary>A typed value, or null when it can't be read, which is told.</summary>
+    static object Read(string value, Type type)
+    {
+        try
+        {
+            return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException)
+        {
+            Console.WriteLine("Can't read " + value + " as " + type.Name);
+            return null;
+        }
     }
 
     static void Show(string name)
@@ -114,7 +125,7 @@ public static class Commands
             Console.WriteLine("No object named " + name);
             return;
         }
-        Console.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", tag " + go.tag + ", position " + go.transform.position);
+        Console.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", tag " + go.tag + ", position " + go.transform.position + ", facing " + go.transform.forward);
         foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + " = " + Format(f.GetValue(c)))

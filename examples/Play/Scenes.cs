@@ -163,6 +163,7 @@ public static class Scenes
         Sound();
         GameObject player = Obj("Player", Vector3.zero, "Player");
         GameObject police = Obj("Police", new Vector3(0, 0, 40), "Human");
+        Obj("Police(Clone)", new Vector3(5, 0, 40), "Human");
         GameObject car = Obj("Car", new Vector3(-10, 0, 0), "Driving");
 
         GameControl control = Obj("GameControl").AddComponent<GameControl>();
@@ -200,7 +201,9 @@ public static class Scenes
         ui.sliderImg.fillAmount = 0;
         ui.rampageKillImg = Obj("RampageKillImg", u, false);
 
-        Obj("MainCamera", new Vector3(0, 3, -6), "MainCamera").AddComponent<Camera>();
+        GameObject mainCamera = Obj("MainCamera", new Vector3(0, 3, -6), "MainCamera");
+        mainCamera.AddComponent<Camera>();
+        mainCamera.transform.LookAt(player.transform);
 
         // The player: hitboxes, skin and the special-attack objects of its animation events.
         player.AddComponent<Rigidbody>();
@@ -227,7 +230,7 @@ public static class Scenes
         user.fireBtn1 = Obj("FireBtn1", player, false);
         user.fireBlow = Obj("FireBlow", player, false);
         user.snowBomb = Obj("SnowBomb", player, false);
-        user.InfRocketbtn = Obj("InfRocketbtn", player, false);
+        user.InfRocketbtn = Obj("InfRocketbtn");
         user.iceBtnVisible = Btn("IceBtnVisible", u);
         user.throwBtnVisible = Btn("ThrowBtnVisible", u);
         user.fireBtnVisible = Btn("FireBtnVisible", u);
@@ -277,6 +280,7 @@ public static class Scenes
 
         GameObject bike = Obj("Bike", new Vector3(0, 0, -20), "Biker");
         bike.AddComponent<AIVehicle>().vehicleStatus = VehicleStatus.AI;
+        bike.AddComponent<Rigidbody>();
         bike.AddComponent<BoxCollider>();
         GameObject rider = Obj("Rider", bike);
         bike.AddComponent<BikeComponents>().driver = rider;
@@ -291,25 +295,18 @@ public static class Scenes
         car.AddComponent<AIVehicle>().vehicleStatus = VehicleStatus.Player;
         Obj("CarBody", car, true, "Vehicle").AddComponent<BoxCollider>();
 
-        // Missions: a fight checkpoint and a race checkpoint with the car finish under it.
+        // Missions: a fight checkpoint, a race checkpoint with the car finish under it and a race on foot.
         checkPoint mission0 = Mission("Mission0", 0, new Vector3(20, 0, 0));
         checkPoint mission1 = Mission("Mission1", 1, new Vector3(-20, 0, 0));
+        checkPoint mission2 = Mission("Mission2", 2, new Vector3(20, 0, -20));
         LevelCompletePoint carFinish = Trigger<LevelCompletePoint>(Obj("CarFinish", new Vector3(0, 0, 60), "Untagged", mission1.gameObject));
         carFinish.sprite = mission1.hide_me;
         carFinish.particle = Obj("Mission1Particle", mission1.gameObject);
         carFinish.levelCompletePartcale = Obj("CarFinishParticle", carFinish.gameObject, false);
         Obj("LevelPoints").AddComponent<LevelPoints>();
 
-        CheckpointController race = Obj("RaceCheckpoints", new Vector3(0, 0, 100)).AddComponent<CheckpointController>();
-        FinishPoint finish = Trigger<FinishPoint>(Obj("RaceFinish", race.gameObject, false));
-        finish.controler = race;
-        race.CheckpointsList = new Checkpoint[3];
-        for (int i = 0; i < 3; i++)
-        {
-            race.CheckpointsList[i] = Trigger<Checkpoint>(Obj("Checkpoint" + (i + 1), race.gameObject));
-            race.CheckpointsList[i].gameObject.AddComponent<bl_MiniMapItem>();
-            race.CheckpointsList[i].FinalDestination = finish.gameObject;
-        }
+        Race("RaceCheckpoints", "Checkpoint", 3, new Vector3(0, 0, 100), "RaceFinish", false);
+        Race("FootRace", "FootCheckpoint", 2, new Vector3(40, 0, -40), "FootFinish", true);
 
         FlyingMissionScript flying = Trigger<FlyingMissionScript>(Obj("FlyingMission", new Vector3(0, 0, 30)));
         flying.gameObject.AddComponent<bl_MiniMapItem>();
@@ -350,10 +347,12 @@ public static class Scenes
         objective1.arrow = arrow;
         objective1.HideArrow = true;
 
-        // Entering a mission checkpoint hides the other mission starts.
+        // Entering a mission checkpoint hides four other starts: one other mission checkpoint
+        // (other1), the flying mission, the first gem and the first objective.
         mission0.other1 = mission1.gameObject;
         mission1.other1 = mission0.gameObject;
-        foreach (checkPoint mission in new[] { mission0, mission1 })
+        mission2.other1 = mission0.gameObject;
+        foreach (checkPoint mission in new[] { mission0, mission1, mission2 })
         {
             mission.othrer2 = flying.gameObject;
             mission.other3 = gems[0].gameObject;
@@ -371,6 +370,21 @@ public static class Scenes
         GameObject box = Obj(name, parent, true, tag);
         box.AddComponent<FightDamageManager>().dmgAmount = 25;
         return box.AddComponent<T>();
+    }
+
+    /// <summary>A group of race checkpoints in order and its finish, the last one's FinalDestination.</summary>
+    static void Race(string name, string checkpointName, int count, Vector3 position, string finishName, bool finishActive)
+    {
+        CheckpointController race = Obj(name, position).AddComponent<CheckpointController>();
+        FinishPoint finish = Trigger<FinishPoint>(Obj(finishName, race.gameObject, finishActive));
+        finish.controler = race;
+        race.CheckpointsList = new Checkpoint[count];
+        for (int i = 0; i < count; i++)
+        {
+            race.CheckpointsList[i] = Trigger<Checkpoint>(Obj(checkpointName + (i + 1), race.gameObject));
+            race.CheckpointsList[i].gameObject.AddComponent<bl_MiniMapItem>();
+            race.CheckpointsList[i].FinalDestination = finish.gameObject;
+        }
     }
 
     static checkPoint Mission(string name, int levelNo, Vector3 position)
