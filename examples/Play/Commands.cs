@@ -99,8 +99,8 @@ public static class Commands
             Console.WriteLine("No field " + componentName + "." + fieldName + " on an object named " + name);
             return;
         }
-        object parsed = field.FieldType == typeof(GameObject) ? Host.Find(value) : Read(value, field.FieldType);
-        if (parsed != null || field.FieldType == typeof(GameObject)) field.SetValue(component, parsed);
+        if (field.FieldType == typeof(GameObject)) field.SetValue(component, Host.Find(value));
+        else if (Read(value, field.FieldType) is object parsed) field.SetValue(component, parsed);
     }
 
     /// <summary>A typed value, or null when it can't be read, which is told.</summary>

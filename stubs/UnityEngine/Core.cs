@@ -1,6 +1,6 @@
 // Stand-in for Unity's core value types and static services (Vector3, Quaternion, Time, Random,
-// Debug, Application, PlayerPrefs in memory or in the host's file, Input with setters for the host), its attributes
-// and its yield instructions.
+// Debug, Application, PlayerPrefs in memory or in the host's file, Input with setters for the
+// host), its attributes and its yield instructions.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -124,7 +124,6 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
     }
 
-    /// <summary>Saved settings, kept in memory for the life of the process.</summary>
     /// <summary>
     /// Saved values. With no Host.PrefsFile they live in memory; with one they are read from it at
     /// first use and written back at each change, one a line: key, tab, int/float/string, tab, value.
