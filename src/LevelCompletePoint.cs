@@ -54,7 +54,8 @@ public class LevelCompletePoint : MonoBehaviour
 
         else if (LevelManager._levelManager.levelState == LevelManager.LevelState.FlyingMission)
         {
-            if ((LevelManager._levelManager.playerState == LevelManager.PlayerState.Walk) && col.gameObject.transform.root.tag == "Player")
+            // Each collider of the player enters on its own; only the first schedules LevelComplete.
+            if ((LevelManager._levelManager.playerState == LevelManager.PlayerState.Walk) && col.gameObject.transform.root.tag == "Player" && !IsInvoking("LevelComplete"))
             {
                 if (sC)
                 {

@@ -128,7 +128,7 @@ public class MissionTests : GameTest
         Assert.Equal(LevelManager.LevelState.FlyingMission, Level.levelState);
         Assert.True(Active("FlyFinish"));
         Printed();
-        Run("send FlyFinish OnTriggerEnter Player");
+        Run("send FlyFinish OnTriggerEnter Player", "send FlyFinish OnTriggerEnter Player");
         Assert.True(Active("FlyFinishParticle"));
         Assert.Contains("(sound: PickUpSound)", Printed());
         Run("wait 2");
