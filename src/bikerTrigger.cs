@@ -14,7 +14,7 @@ public class bikerTrigger : MonoBehaviour
 
     void Start()
     {
-        bc = FindObjectOfType<BikeComponents>();
+        bc = this.gameObject.GetComponentInParent<BikeComponents>();
         m_AIVehcle = this.gameObject.GetComponentInParent<AIVehicle>();
     }
 
@@ -59,8 +59,8 @@ public class bikerTrigger : MonoBehaviour
                 // bike's transform in the meantime.
                 Destroy(gameObject, 10f);
                 this.gameObject.transform.parent = null;
-                // This clears the driver on the BikeComponents that Start found.
-                if (bc.driver)
+                // This clears the driver on the rider's own bike, which Start found.
+                if (bc && bc.driver)
                 {
                     bc.driver = null;
                 }

@@ -221,6 +221,11 @@ public class FightTests : GameTest
     [Fact]
     public void BikersAreKnockedOffOnceByAVehicleOrAPunch()
     {
+        GameObject otherBike = (GameObject)Object.Instantiate(Obj("Bike"), new Vector3(10, 0, -20), Quaternion.identity);
+        otherBike.GetComponent<BikeComponents>().driver.name = "OtherRider";
+        Run("wait 0.02", "send OtherRider OnTriggerEnter CarBody");
+        Assert.Null(otherBike.GetComponent<BikeComponents>().driver);
+        Assert.NotNull(Get<BikeComponents>("Bike").driver);
         Run("send Rider OnTriggerEnter CarBody");
         Assert.False(Get<AIVehicle>("Bike").enabled);
         Rigidbody body = Get<Rigidbody>("RiderBody");
@@ -230,7 +235,7 @@ public class FightTests : GameTest
         Assert.Null(Obj("Rider").transform.parent);
         Assert.Null(Get<BikeComponents>("Bike").driver);
         Run("send Player RightHandPunchEnable", "send Rider OnTriggerEnter RightHand");
-        Assert.Equal("1", TextOf("KillsTxt"));
+        Assert.Equal("2", TextOf("KillsTxt"));
         Run("wait 10");
         Assert.Null(Obj("Rider"));
     }
