@@ -59,20 +59,26 @@ public class checkPoint : MonoBehaviour
                 hide_me.SetActive(false);
             }
             // This removes the minimap icons of this checkpoint and the other checkpoints, then
-            // hides the other checkpoints.
+            // hides the other checkpoints. The first three must be set; other4 may be left empty.
             if (other1 && othrer2 && other3)
             {
                 other1.GetComponent<bl_MiniMapItem>().DestroyItem(true);
                 othrer2.GetComponent<bl_MiniMapItem>().DestroyItem(true);
                 other3.GetComponent<bl_MiniMapItem>().DestroyItem(true);
-                other4.GetComponent<bl_MiniMapItem>().DestroyItem(true);
+                if (other4)
+                {
+                    other4.GetComponent<bl_MiniMapItem>().DestroyItem(true);
+                }
                 
                 GetComponent<bl_MiniMapItem>().DestroyItem(true);
 
                 other1.SetActive(false);
                 othrer2.SetActive(false);
                 other3.SetActive(false);
-                other4.SetActive(false);
+                if (other4)
+                {
+                    other4.SetActive(false);
+                }
             }
         }
     }

@@ -32,6 +32,15 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void ACheckpointWithThreeOtherStartsHidesThem()
+    {
+        Run("set Mission0 checkPoint other4 None", "send Mission0 OnTriggerEnter Player");
+        Assert.False(Get<bl_MiniMapItem>("Mission0").hasIcon);
+        Assert.False(Active("Mission1") || Active("FlyingMission") || Active("Gem1"));
+        Assert.True(Active("Objective1"));
+    }
+
+    [Fact]
     public void LeavingResetsTheSliderAndUnassigningEndsTheMission()
     {
         Obj("ObjectivePanel").SetActive(true);
