@@ -56,18 +56,18 @@ public class CivilianDamage : MonoBehaviour
                 agent.isStopped = true;
                 agent.speed = 0;
             }
+        }
 
-            if (col.gameObject.tag.Equals("Driving") || col.gameObject.tag.Equals("Biker"))
+        if (col.gameObject.tag.Equals("Driving") || col.gameObject.tag.Equals("Biker"))
+        {
+            if (col.gameObject.GetComponent<Rigidbody>())
             {
-                if (col.gameObject.GetComponent<Rigidbody>())
+                print("Hiting by Vehicle");
+                Damage(100f);
+                Vector3 knockback = transform.position - (col.gameObject.transform.position);
+                if (gameObject.GetComponent<Rigidbody>())
                 {
-                    print("Hiting by Vehicle");
-                    Damage(100f);
-                    Vector3 knockback = transform.position - (col.gameObject.transform.position);
-                    if (gameObject.GetComponent<Rigidbody>())
-                    {
-                        gameObject.GetComponent<Rigidbody>().AddForce(knockback * 10.0f, ForceMode.Impulse);
-                    }
+                    gameObject.GetComponent<Rigidbody>().AddForce(knockback * 10.0f, ForceMode.Impulse);
                 }
             }
         }
@@ -128,6 +128,7 @@ public class CivilianDamage : MonoBehaviour
             civilianHealth -= dmg;
             anim.SetTrigger("Hit");
             blood.SetActive(true);
+            Invoke("blood_off", .7f);
         }
         if (civilianHealth <= 0)
         {
