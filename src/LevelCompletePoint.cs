@@ -40,7 +40,10 @@ public class LevelCompletePoint : MonoBehaviour
                 Constants.SetTotalCash(1000);
                 print("Level Complete");
 
-                sC.GetComponent<AudioSource>().Stop();
+                if (sC)
+                {
+                    sC.GetComponent<AudioSource>().Stop();
+                }
                 if (sC != null)
                 {
                     sC.LevelCompleteSound();
