@@ -362,6 +362,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		public void InfernoRocketFunctionTrue()
 		{
 			anim.ResetTrigger("Inferno");
+			InfRocketbtnVisible.interactable = false;
 			Invoke ("InfernoRocketbtnFunction", 4.5f);
 
 			Invoke ("InfernoRocketFunctionFalse", 5.0f);
@@ -371,12 +372,12 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			fireBlow.SetActive (false);
 
-			fireblowBtnVisible.interactable = true;
+			InfRocketbtnVisible.interactable = true;
 		}
 
 		void InfernoRocketbtnFunction()
 		{
-			fireblowBtnVisible.interactable = true;
+			InfRocketbtnVisible.interactable = true;
 		}
 		public void InfernoSP()
 		{
