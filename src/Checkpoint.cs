@@ -19,7 +19,10 @@ public class Checkpoint : MonoBehaviour
 
     private void EnableMe()
     {
-        base.GetComponent<bl_MiniMapItem>().enabled = true;
+        if (base.GetComponent<bl_MiniMapItem>())
+        {
+            base.GetComponent<bl_MiniMapItem>().enabled = true;
+        }
     }
 
     private void OnTriggerEnter(Collider other)
