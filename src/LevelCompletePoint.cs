@@ -40,12 +40,9 @@ public class LevelCompletePoint : MonoBehaviour
                 Constants.SetTotalCash(1000);
                 print("Level Complete");
 
-                if (sC)
-                {
-                    sC.GetComponent<AudioSource>().Stop();
-                }
                 if (sC != null)
                 {
+                    sC.GetComponent<AudioSource>().Stop();
                     sC.LevelCompleteSound();
                 }
                 if (AdsManager.Instance)
