@@ -97,7 +97,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime { get; internal set; } = 0.02f;
+        public static float deltaTime { get; internal set; } = Stubs.Host.Step;
         public static float time { get; internal set; }
     }
 
