@@ -77,8 +77,8 @@ public static class Commands
             return;
         }
         bool hit = method.StartsWith("OnCollision");
-        go.SendMessage(method, hit ? (object)new Collision(b) : b, SendMessageOptions.DontRequireReceiver);
-        other.SendMessage(method, hit ? (object)new Collision(a) : a, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage(method, hit ? new Collision(b) : b, SendMessageOptions.DontRequireReceiver);
+        other.SendMessage(method, hit ? new Collision(a) : a, SendMessageOptions.DontRequireReceiver);
     }
 
     static object Parse(string arg)
